@@ -1,0 +1,58 @@
+using System;
+using LanriZo.Plumbing.Services;
+using Xamarin.Forms;
+using SQLite;
+using System.Linq;
+using LanriZo.Domain;
+
+namespace LanriZo.Data
+{
+    public class LocalSessionProvider
+    {
+        public static LocalSessionProvider Instance
+        {
+            get
+            {
+                return instance.Value;
+            }
+        }
+
+
+        SQLiteConnection database;
+
+        public LocalSessionProvider() {
+            database = DependencyService.Get<ISQLite>().GetConnection();
+            database.CreateTable<UserRequest>();
+        }
+
+        public UserRequest getLocalUser()
+        {
+
+            UserRequest clientInfoDB = null;
+
+            clientInfoDB = database.Table<UserRequest>().FirstOrDefault();
+            if (clientInfoDB != null)
+            {
+                return clientInfoDB;
+            }
+
+            return null;
+        }
+
+        public void RemoveLocalUser()
+        {
+            database.DeleteAll<UserRequest>();
+        }
+
+        public void InsertCurrentUser(UserRequest current)
+        {
+
+            if (database.Table<UserRequest>().FirstOrDefault() == null)
+            {
+                database.Insert(current);
+            }
+        }
+
+        private static readonly Lazy<LocalSessionProvider> instance = new Lazy<LocalSessionProvider>(() => new LocalSessionProvider());
+    }
+}

@@ -1,0 +1,92 @@
+using LanriZo.Domain;
+using LanriZo.Plumbing;
+using LanriZo.ViewModels;
+using LanriZo.ViewModels.Contracts;
+using LanriZo.Views.Pages.AgentSetting;
+using LanriZo.Views.Pages.InviteClient;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+
+namespace LanriZo.Data
+{
+    /// <summary>
+    /// Holds the partner list loaded once by Init. PartnerList stays null until Init finishes.
+    /// </summary>
+    public class PartnerHelper
+    {
+        List<Partner> partnerList; 
+        public List<Partner> PartnerList { get { return partnerList; } }
+
+        private static readonly Lazy<PartnerHelper> instance = new Lazy<PartnerHelper>(() => new PartnerHelper());
+        public static PartnerHelper Instance { get { return instance.Value; } }
+
+        public PartnerHelper()
+        {
+        }
+
+        /// <summary>
+        /// async void: callers cannot await it, so the getters may run before the list is filled.
+        /// The result is not wrapped in RequestResult, unlike the other services.
+        /// </summary>
+        public async void Init()
+        {
+
+			string method = "/api/partner";
+            var url = "https://partner-service.example" + method;
+			AuthenticationProvider.Instance.setHeader(method);
+
+            try
+            {
+                
+            var request = await AuthenticationProvider.Instance.CurrentClient.GetAsync( url);
+
+            if (request.IsSuccessStatusCode)
+            {
+                var data = await request.Content.ReadAsStringAsync();
+                var result = JsonConvert.DeserializeObject<List<Partner>>(data);
+
+                    partnerList = result;
+
+            }
+            }
+            catch (Exception)
+            {
+                // On an exception the list becomes empty, but a failed status leaves it unchanged,
+                // possibly null.
+                partnerList = new List<Partner>();
+            }
+        }
+
+
+        /// <summary>
+        /// Throws when the list is null or no partner has that name, because FirstOrDefault gives
+        /// null and its Id is then read. The same holds for the getters below.
+        /// </summary>
+        public string getPartner(string name = "World Financial Group")
+        {
+           var item =  this.partnerList.Where(p => p.Name == name).FirstOrDefault();
+            return  item.Id;
+        }
+
+        public string getPartnerCode(string name = "World Financial Group")
+        {
+            var item = this.partnerList.Where(p => p.Name == name).FirstOrDefault();
+            return item.Code;
+        }
+
+        public string getPartnerTypeCode(string name = "World Financial Group")
+        {
+            var item = this.partnerList.Where(p => p.Name == name).FirstOrDefault();
+            return item.TypeCode;
+        }
+
+        public string getPartnerById(string id)
+        {
+            var item = this.partnerList.Where(p => p.Id == id).FirstOrDefault();
+            return item.Name;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanriZo.Domain
+{
+	public class AppSettings
+	{
+		public bool FirstLogin{get;set;}
+	}
+}

@@ -1,0 +1,9 @@
+namespace LanriZo.Domain
+{
+	public class PostDocumentRequest
+	{
+		public PostDocumentRequest ()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace LanriZo.Domain
+{
+	public class State
+	{
+		public string Name { get; set; }
+
+		public string Abbreviation { get; set; }
+	}
+}

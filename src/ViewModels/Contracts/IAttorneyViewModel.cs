@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace LanriZo.ViewModels.Contracts
+{
+    public interface IAttorneyViewModel
+    {
+        Task<bool> SendInvite();
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using LanriZo.Domain;
+using LanriZo.ViewModels;
+using Xamarin.Forms;
+using LanriZo.ViewModels.Contracts;
+using LanriZo.Data;
+
+namespace LanriZo.Views
+{	
+	public partial class PlanOverviewPage : ContentPage
+	{	
+		public PlanOverviewPage (IPlansViewModel viewModel)
+		{
+			this.BindingContext = viewModel;
+			InitializeComponent ();
+			Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
+		}
+
+		public async void selectPlans(object sender, System.EventArgs e){
+			var item = PlansList.SelectedItem as IPlanDetailViewModel;
+			// A deselection also raises ItemSelected, with SelectedItem null, so item can be null
+			// here.
+			await Navigation.PushModalAsync(new BenefitsPage(item));
+		}
+		protected override void OnAppearing ()
+		{
+			// The view model must implement IRefreashable; the "as" cast yields null otherwise and
+			// Refresh throws.
+			if (this.BindingContext != null) {
+				(this.BindingContext as IRefreashable).Refresh();
+			}
+		}
+
+	}
+		
+}
