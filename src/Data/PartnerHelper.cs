@@ -2,8 +2,6 @@ using LanriZo.Domain;
 using LanriZo.Plumbing;
 using LanriZo.ViewModels;
 using LanriZo.ViewModels.Contracts;
-using LanriZo.Views.Pages.AgentSetting;
-using LanriZo.Views.Pages.InviteClient;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -35,7 +33,7 @@ namespace LanriZo.Data
         {
 
 			string method = "/api/partner";
-            var url = "https://partner-service.example" + method;
+            var url = Constants.PartnerUrl + method;
 			AuthenticationProvider.Instance.setHeader(method);
 
             try

@@ -70,7 +70,24 @@ namespace LanriZo.Plumbing
         {
             get
             {
-                return AuthenticationProvider.Instance.isDev ? "https://vault-api-dev.example" : "https://vault-api.example";
+                switch (AuthenticationProvider.Instance.endPoints)
+                {
+                    case 3: //this machine
+                        return "http://localhost:5080";
+                    default:
+                        return AuthenticationProvider.Instance.isDev ? "https://vault-api-dev.example" : "https://vault-api.example";
+                }
+            }
+        }
+
+        /// <summary>
+        /// The agent service's base URL under the name the data providers use.
+        /// </summary>
+        public static string NetlLawUrl
+        {
+            get
+            {
+                return EvviTecUrl;
             }
         }
 
@@ -94,6 +111,9 @@ namespace LanriZo.Plumbing
                         break;
                     case 2: //test
                         agentsůěPröď = "http://agent-api-test.example";
+                        break;
+                    case 3: //this machine
+                        agentsůěPröď = "http://localhost:5080";
                         break;
                     default:
                         agentsůěPröď = "http://agent-service-dev.example";
@@ -126,6 +146,9 @@ namespace LanriZo.Plumbing
                     case 2: //test
                         partnersůěPröď = "http://partner-api-test.example";
                         break;
+                    case 3: //this machine
+                        partnersůěPröď = "http://localhost:5080";
+                        break;
                     default:
                         partnersůěPröď = "http://partner-service.example";
                         break;
@@ -150,6 +173,9 @@ namespace LanriZo.Plumbing
                         break;
                     case 2:                       //test
                         paymentsůěPröď = "http://payment-api-test.example";
+                        break;
+                    case 3: //this machine
+                        paymentsůěPröď = "http://localhost:5080";
                         break;
                     default:
                         paymentsůěPröď = "http://payment-service-dev.example";
@@ -182,6 +208,9 @@ namespace LanriZo.Plumbing
                         break;
                     case 2://test
                         clientsůěPröď = "http://client-api-test.example";
+                        break;
+                    case 3: //this machine
+                        clientsůěPröď = "http://localhost:5080";
                         break;
                     default:
                         clientsůěPröď = "http://client-service-dev.example";
