@@ -7,6 +7,8 @@ using LanriZo.ViewModels;
 using LanriZo.ViewModels.Contracts;
 using LanriZo.Plumbing;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
+
 namespace LanriZo
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-using LanriZo.Domain.Enums;
 using Xamarin.Forms;
 using LanriZo.Plumbing.DependendyStructs;
 

@@ -4,7 +4,6 @@ using LanriZo.Plumbing.DependendyStructs;
 using LanriZo.Views.BaseControls;
 using LanriZo.ViewModels;
 using LanriZo.Data;
-using LanriZo.MessageExtension;
 using LanriZo.Plumbing; 
 namespace LanriZo.Views
 {

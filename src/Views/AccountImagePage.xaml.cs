@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using LanriZo.ViewModels.Contracts;
 using LanriZo.Plumbing.DependendyStructs;
 using LanriZo.Views.BaseControls;
-using LanriZo.MessageExtension;
 using LanriZo.Plumbing;
 
 namespace LanriZo.Views

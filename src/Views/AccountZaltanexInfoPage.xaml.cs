@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using LanriZo.Views.BaseControls;
 using LanriZo.ViewModels.Contracts;
 using LanriZo.Data;
-using LanriZo.MessageExtension;
 using LanriZo.Plumbing; 
 namespace LanriZo.Views
 {

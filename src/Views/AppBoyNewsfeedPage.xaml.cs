@@ -1,9 +1,6 @@
 using Xamarin.Forms;
-using LanriZo.Controls;
-using LanriZo.Controls.Models;
 using LanriZo.ViewModels;
 using LanriZo.Views.Templates;
-using LanriZo.Data.Helpers;
 
 namespace LanriZo.Views
 {

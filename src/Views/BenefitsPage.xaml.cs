@@ -1,5 +1,4 @@
 using System;
-using LanriZo.Helpers;
 using LanriZo.ViewModels;
 using LanriZo.ViewModels.Contracts;
 using LanriZo.Views.Templates;

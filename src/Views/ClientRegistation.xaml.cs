@@ -36,6 +36,11 @@ namespace LanriZo.Views
                 Navigation.PushModalAsync (new SuccessMessagePage("Your profile was updated!!"));
             }
 
+            public void goBack(object sender, EventArgs e)
+            {
+                App.Master.GoBack(true);
+            }
+
             /// <summary>
             /// Floating-label behaviour. On focus, the placeholder moves into the label above the
             /// entry. On blur with no text, the placeholder comes back.

@@ -31,6 +31,11 @@ namespace LanriZo.Views
             });
         }
 
+        public void goBack(object sender, EventArgs e)
+        {
+            App.Master.GoBack(true);
+        }
+
         public async void goToBenefits(object sender, EventArgs e){ 
             test = test != null ? test : Initializer.Instance.Container.Resolve<PaymentTermsPage> ();
             await ((NavigationPage)App.Master.Detail).PushAsync (test);

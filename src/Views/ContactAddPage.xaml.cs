@@ -45,7 +45,7 @@ namespace LanriZo.Views
             }
             else
             {
-                GASConnect.Track_App_Event(DependendyStructs.GAEventCategory.ClientRegistration, DateTime.Now.ToString());      
+                GASConnect.Track_App_Event(Plumbing.DependendyStructs.GAEventCategory.ClientRegistration, DateTime.Now.ToString());      
                 // With more than one plan the user picks a plan first; otherwise the single plan's
                 // Prices go straight to payment terms.
                 if (PlanHelper.Instance.PlanList.Count > 1)
@@ -55,7 +55,7 @@ namespace LanriZo.Views
                     var paymentInfoModel = Initializer.Instance.Container.Resolve<IPaymentInfoViewModel>();
                     var paymentInfoView = new PaymentTermsPage(paymentTermsModel, new PaymentInfoPage(paymentInfoModel));
                     plansModel.CurrentContact = (IContactViewModel)BindingContext;
-                    AnalyticTracker.TrackEvent(DependendyStructs.AnalyticEvents.NextPlans);
+                    AnalyticTracker.TrackEvent(Plumbing.DependendyStructs.AnalyticEvents.NextPlans);
                     var plansView = new PlansPage(plansModel, paymentInfoView);
                     await ((NavigationPage)App.Master.Detail).PushAsync(plansView);
                 }
@@ -67,7 +67,7 @@ namespace LanriZo.Views
                     var paymentInfoModel = Initializer.Instance.Container.Resolve<IPaymentInfoViewModel>();
                     paymentTermsModel.currentContact = (IContactViewModel)BindingContext;
                     var paymentView = new PaymentTermsPage(paymentTermsModel, new PaymentInfoPage(paymentInfoModel));
-                    AnalyticTracker.TrackEvent(DependendyStructs.AnalyticEvents.NextPaymentTerms);
+                    AnalyticTracker.TrackEvent(Plumbing.DependendyStructs.AnalyticEvents.NextPaymentTerms);
                     await ((NavigationPage)App.Master.Detail).PushAsync(paymentView);
                 }
             }

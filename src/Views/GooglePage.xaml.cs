@@ -36,10 +36,10 @@ namespace LanriZo.Views
 			var actionType = await auth.ProccessAction (e.Url);
 
 			switch (actionType) {
-			case Action.CANCELED:
+			case Data.Action.CANCELED:
 				App.goback ();
 				break;
-			case Action.LOGGEDIN:
+			case Data.Action.LOGGEDIN:
 				MessagingCenter.Send<GooglePage, bool>(this, "logged", true);
 				App.goback ();
 				break;

@@ -70,7 +70,7 @@ namespace LanriZo.Views
                 AnalyticTracker.TrackEvent(AnalyticEvents.RegisterClient);
 
                 ContactAddPage.CurrentHeader.MenuImage = "backarrowIcon.png";
-                await App.Master.Detail.PushAsync(contactAdd, true);
+                await App.Master.Detail.Navigation.PushAsync(contactAdd, true);
             }
             catch (Exception)
             {
@@ -112,7 +112,7 @@ namespace LanriZo.Views
                 else
                 {
                     PlanOverviewPage overview = new PlanOverviewPage(Initializer.Instance.Container.Resolve<IPlansViewModel>()) ;
-                    await App.Master.Detail.PushAsync(overview, true);
+                    await App.Master.Detail.Navigation.PushAsync(overview, true);
                 }
             }
             catch (Exception)
@@ -127,7 +127,7 @@ namespace LanriZo.Views
             try
             {
                 SendInvitationPage send = new SendInvitationPage();
-                await App.Master.Detail.PushAsync(send, true);
+                await App.Master.Detail.Navigation.PushAsync(send, true);
             }
             catch (Exception)
             {
@@ -216,7 +216,7 @@ namespace LanriZo.Views
 					imgPlay.Source = ImageSource.FromFile("play.png");
 					this.viewVideo.PlayerAction = VideoState.PAUSE;
 
-					await App.Master.Detail.PushAsync(new FullScreenVideoPage(this.viewVideo.Seek));
+					await App.Master.Detail.Navigation.PushAsync(new FullScreenVideoPage(this.viewVideo.Seek));
 				}
 			} else {
 				if (this.viewVideo.PlayerAction == VideoState.PLAY) 

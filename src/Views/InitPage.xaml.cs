@@ -14,28 +14,28 @@ namespace LanriZo.Views
             {
                 if (arg == true)
                 {
-                    await Navigation.PopModalAsync();
+                    await Navigation.PopToRootAsync();
                 }
             });
         }
         public async void goToLogin(object sender, EventArgs e)
         {
             LoginPage login = new LoginPage();
-            await App.Master.Detail.PushAsync(login, true);
+            await App.Master.Detail.Navigation.PushAsync(login, true);
         }
 
         public async void goToRegister(object sender, EventArgs e)
         {
             AccountInfoPage register = new AccountInfoPage(new SettingViewModel());
-            await App.Master.Detail.PushAsync(register);
+            await App.Master.Detail.Navigation.PushAsync(register);
         }
 
         async void btnForgot_Clicked(object sender, EventArgs e)
         {
             LoginPage login = new LoginPage();
-            await App.Master.Detail.PushAsync(login, false);
+            await App.Master.Detail.Navigation.PushAsync(login, false);
             ForgotPasswordPage forgot = new ForgotPasswordPage("");
-            await App.Master.Detail.PushAsync(forgot);
+            await App.Master.Detail.Navigation.PushAsync(forgot);
         }
     }
 }

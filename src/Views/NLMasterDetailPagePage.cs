@@ -12,7 +12,6 @@ using LanriZo.ViewModels;
 using LanriZo.Plumbing.Services;
 using LanriZo.Plumbing.DependendyStructs;
 using LanriZo.ViewModels.Contracts;
-using LanriZo.Data.Http;
 using LanriZo.Views.Controls;
 using System.Runtime.CompilerServices;
 

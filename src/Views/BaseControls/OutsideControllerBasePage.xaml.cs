@@ -4,9 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using LanriZo.Domain;
 using LanriZo.Plumbing;
-using LanriZo.Plumbing.Messaging;
-using LanriZo.Plumbing.Messaging.Messages;
-using LanriZo.Resources;
 using LanriZo.ViewModels;
 using LanriZo.Views.Controls;
 using Xamarin.Forms;
@@ -147,7 +144,7 @@ namespace LanriZo.Views.BaseControls
             var item = sender as ExtendedEntry;
             if (item.ReturnButton == ReturnButtonType.Next)
             {
-                FindByName<ExtendedEntry>(item.NextElement).Focus();
+                this.FindByName<ExtendedEntry>(item.NextElement).Focus();
             }
         }
 
@@ -158,7 +155,7 @@ namespace LanriZo.Views.BaseControls
         public async void showLabel(object sender, EventArgs e)
         {
             ExtendedEntry textentry = sender as ExtendedEntry;
-            Label labelItem = FindByName<Label>("lbl" + textentry.ItemName);
+            Label labelItem = this.FindByName<Label>("lbl" + textentry.ItemName);
             await Task.Delay(100);
             if (textentry.IsFocused)
             {
@@ -226,7 +223,7 @@ namespace LanriZo.Views.BaseControls
                 ButtonEnable = false;
             }
 
-            Label lbl = FindByName<Label>("lbl" + evt.ItemName);
+            Label lbl = this.FindByName<Label>("lbl" + evt.ItemName);
             if (!evt.IsFocused && !string.IsNullOrEmpty(evt.Placeholder) && !string.IsNullOrEmpty(evt.Text))
             {
                 evt.Placeholder = "";

@@ -38,7 +38,44 @@ namespace LanriZo.Views.Controls
 			"NextElement",
 			typeof(string), typeof(ExtendedPicker), string.Empty);
 
+		public static readonly BindableProperty HasErrorProperty = BindableProperty.Create(
+			"HasError",
+			typeof(bool),
+			typeof(ExtendedPicker),
+			false);
+
+		public static readonly BindableProperty ControlTemplateProperty = BindableProperty.Create(
+			"ControlTemplate",
+			typeof(ControlTemplate),
+			typeof(ExtendedPicker),
+			null);
+
 		public string ItemName { get; set; }
+
+		public string HolderTextConstant { get; set; }
+
+		public ReturnType ReturnType { get; set; }
+
+		/// <summary>
+		/// A picker's placeholder is its Title.
+		/// </summary>
+		public string Placeholder
+		{
+			get { return Title; }
+			set { Title = value; }
+		}
+
+		public bool HasError
+		{
+			get { return (bool)GetValue(HasErrorProperty); }
+			set { SetValue(HasErrorProperty, value); }
+		}
+
+		public ControlTemplate ControlTemplate
+		{
+			get { return (ControlTemplate)GetValue(ControlTemplateProperty); }
+			set { SetValue(ControlTemplateProperty, value); }
+		}
 
 		public string NextElement
 		{

@@ -89,6 +89,10 @@ namespace LanriZo.Views.Controls
 			}
 		}
 
+		public NLMenuItem(string title) : this(title, null)
+		{
+		}
+
 		public NLMenuItem(string title, Type type)
 		{
 			Title = title;

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Windows.Input;
-using LanriZo.Views.Pages;
 using System.Threading.Tasks;
 
 namespace LanriZo.Views.Templates
@@ -25,6 +24,22 @@ namespace LanriZo.Views.Templates
         public static readonly BindableProperty IsVisibleFirstButtonBoolProperty = BindableProperty.Create ("IsVisibleFirstButton", typeof(bool), typeof(NavBarTemplate), true, BindingMode.TwoWay);
         public static readonly BindableProperty IsVisibleSecondButtonBoolProperty = BindableProperty.Create ("IsVisibleSecondButton", typeof(bool), typeof(NavBarTemplate), false, BindingMode.TwoWay);
 		public static readonly BindableProperty IsListBoolProperty = BindableProperty.Create ("IsList", typeof(bool), typeof(NavBarTemplate), false, BindingMode.TwoWay);
+		public static readonly BindableProperty TitleProperty = TitleStringProperty;
+
+		/// <summary>
+		/// Raised when the first button is pressed, beside its command.
+		/// </summary>
+		public event EventHandler Action;
+
+		public string Image{
+			get { return MenuImage; }
+			set { MenuImage = value; }
+		}
+
+		public bool ShowBack{
+			get { return IsVisibleFirstButton; }
+			set { IsVisibleFirstButton = value; }
+		}
 
         public bool IsList{
 			get { return (bool)GetValue (IsListBoolProperty); }
@@ -109,6 +124,11 @@ namespace LanriZo.Views.Templates
         public NavBarSimpleTemplate()
         {
             InitializeComponent();
+        }
+
+        void firstButtonClicked(object sender, EventArgs e)
+        {
+            Action?.Invoke(this, e);
         }
 
         /// <summary>

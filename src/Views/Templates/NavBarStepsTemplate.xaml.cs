@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Windows.Input;
 using LanriZo.Data;
-using LanriZo.Views.Pages;
 using System.Threading.Tasks;
 
 namespace LanriZo.Views.Templates

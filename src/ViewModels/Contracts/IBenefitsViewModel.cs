@@ -1,0 +1,6 @@
+namespace LanriZo.ViewModels.Contracts
+{
+    public interface IBenefitsViewModel
+    {
+    }
+}
