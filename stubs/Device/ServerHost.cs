@@ -15,12 +15,8 @@ namespace LanriZo.DeviceStandIn
                 Phone.Print($"[device] a server already answers on {Url}: the app uses it");
                 return;
             }
-#if SERVER_STANDIN
             LanriZo.Server.ServerStandIn.Start(Url);
             Phone.Print($"[device] server stand-in started on {Url}");
-#else
-            Phone.Print($"[device] no server on {Url}, and this build has no server stand-in");
-#endif
         }
 
         static bool Listening()
