@@ -33,7 +33,10 @@ namespace LanriZo.DeviceStandIn
         public void Execute(string line)
         {
             var (verb, rest) = Split(line.Trim());
-            switch (verb.ToLowerInvariant())
+            verb = verb.ToLowerInvariant();
+            if (renderer.Alerts.Count > 0 && verb is "type" or "tap" or "pick" or "select" or "menu" or "swipe")
+                throw new DeviceError("an alert is open and covers the page: answer it first");
+            switch (verb)
             {
                 case "show": case "quit": break;
                 case "type": { var (name, text) = Split(rest); Type(Need(name, false), text); break; }
@@ -164,6 +167,11 @@ namespace LanriZo.DeviceStandIn
 
         void Back()
         {
+            if (renderer.Alerts.Count > 0)   // back cancels an open alert, as on Android
+            {
+                Answer(renderer.Alerts[0].Cancel);
+                return;
+            }
             var top = app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
             if (!top.SendBackButtonPressed())
                 Phone.Print("[device] back at the root: the app would go to the background");

@@ -36,14 +36,18 @@ namespace LanriZo.DeviceStandIn
             queue.Add((work, state));
         }
 
+        /// <summary>How long Send waits for a main thread that the app keeps busy (on a phone: "not responding").</summary>
+        public TimeSpan NotRespondingAfter { get; set; } = TimeSpan.FromSeconds(20);
+
         /// <summary>Runs work on the main thread and waits; its exception goes to the caller.</summary>
         public override void Send(SendOrPostCallback work, object state)
         {
             if (IsMainThread) { work(state); return; }
             Exception error = null;
-            using var done = new ManualResetEventSlim();
+            var done = new ManualResetEventSlim();   // not disposed: a late item may still set it
             Post(_ => { try { work(state); } catch (Exception e) { error = e; } finally { done.Set(); } }, null);
-            done.Wait();
+            if (!done.Wait(NotRespondingAfter))
+                throw new TimeoutException($"the app does not respond: its main thread has been busy for {NotRespondingAfter.TotalSeconds} s");
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
 

@@ -117,6 +117,10 @@ namespace LanriZo.DeviceStandIn
             {
                 Print("[device] " + e.Message);
             }
+            catch (TimeoutException e)
+            {
+                throw new AppCrashException(e, output.Take());
+            }
             catch (Exception e)
             {
                 loop.Crash ??= e;
