@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using LanriZo.DeviceStandIn;
 using LanriZo.Server;
 using Xunit;
@@ -28,7 +27,12 @@ namespace LanriZo.Tests
         /// <summary>Runs each command in turn and returns what the last one printed.</summary>
         public string Run(params string[] commands)
         {
-            return commands.Select(Phone.Run).Last();
+            string output = "";
+            foreach (var command in commands)
+            {
+                output = Phone.Run(command);
+            }
+            return output;
         }
 
         /// <summary>
