@@ -20,6 +20,15 @@ namespace LanriZo.Views
             this.nextPage = nextPage;
         }
 
+        /// <summary>
+        /// Reloads a refreshable view model each time the page shows.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as IRefreashable)?.Refresh();
+        }
+
         protected async Task goToList(IPaymentTermsViewModel item)
         {
             await goTo(item);
