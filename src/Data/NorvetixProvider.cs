@@ -263,7 +263,10 @@ namespace LanriZo.Data
 					 
 					}
                     else
+                    {
+                        ErrorMessageHelper.Instance.Error = result.Message;
                         success = false;
+                    }
                     
 				}
 			}

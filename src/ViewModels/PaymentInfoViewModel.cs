@@ -211,7 +211,7 @@ namespace LanriZo.ViewModels
             {
                 // Read result only when the returned message is non-empty, since on success it is
                 // left holding this value.
-                result = "txtExpMonth";
+                result = "pikExpMonth";
                 if (expDate.AddMonths(1) <= DateTime.UtcNow)
                 {
                     return "The credit card has expired.";
@@ -225,15 +225,15 @@ namespace LanriZo.ViewModels
                 // form a date, the month field is flagged.
                 if (String.IsNullOrEmpty(ExpirationMonth))
                 {
-                    result = "txtExpMonth";
+                    result = "pikExpMonth";
                     return "Invalid date";
                 }
                 if (String.IsNullOrEmpty(ExpirationYear))
                 {
-                    result = "txtExpYear";
+                    result = "pikExpYear";
                     return "Invalid date";
                 }
-                result = "txtExpMonth";
+                result = "pikExpMonth";
                 return "Invalid date";
 
             }
