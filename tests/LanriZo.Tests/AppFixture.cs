@@ -37,12 +37,16 @@ namespace LanriZo.Tests
 
         /// <summary>
         /// Leaves any session the way the menu's log out does, with the store reset to its seed,
-        /// and ends on the start screen.
+        /// closes any alert a failed test left open, and ends on the start screen.
         /// </summary>
         public string StartScreen()
         {
             Billing.Approve = false;
             Store.Reset();
+            while (Phone.OpenAlerts.Count > 0)
+            {
+                Phone.Run("back");
+            }
             Phone.OnMain(() => App.Master.logout());
             Phone.WaitIdle();
             return Phone.Screenshot();
