@@ -197,7 +197,7 @@ namespace LanriZo.Data
         /// </summary>
         public async Task<bool> SendInvite(string mail)
         {
-            bool success = true;
+            bool success = false;
 			string method = string.Concat("/api/Agent/InvitationEmail/", AuthenticationProvider.Instance.Profile.Id);
             var completeUrl = Constants.getUrl(ConstantType.Agent)  + method;
 
@@ -238,7 +238,7 @@ namespace LanriZo.Data
         /// </summary>
         public async Task<bool> SendFreeTrialInvite(ContactInviteData item)
 		{
-			bool success = true;
+			bool success = false;
 			string method = "/api/ClientRegistration/paylater";
 			var completeUrl = Constants.getUrl(ConstantType.Client) + method;
 			AuthenticationProvider.Instance.setHeader(method);

@@ -58,5 +58,13 @@ namespace LanriZo.Tests.Rules
             Assert.Equal(sent, await NorvetixProvider.Instance.SendInvite(mail));
             Assert.Equal(sent ? 1 : 0, Store.Current.Invitations.Count);
         }
+
+        [Fact]
+        public async Task SendInviteIsFalseOnAFailedStatus()
+        {
+            app.LogIn();
+            Store.Current.Agents.RemoveAll(a => a.Email == AppFixture.User);  // the invitation route now answers 404
+            Assert.False(await NorvetixProvider.Instance.SendInvite("friend@example.com"));
+        }
     }
 }
