@@ -41,6 +41,8 @@ namespace LanriZo.DeviceStandIn
                 ((IElementController)ve).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, args.Focus);
                 args.Result = true;
             };
+            if (ve is ScrollView sv)   // scrolls at once, so ScrollToAsync ends
+                sv.ScrollToRequested += (s, args) => sv.SendScrollFinished();
             ve.IsPlatformEnabled = true;
         }
 
