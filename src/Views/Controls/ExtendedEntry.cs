@@ -63,11 +63,10 @@ namespace LanriZo.Views.Controls
 		}
 
 		/// <summary>
-		/// Brings up the soft keyboard, which on the device belongs to the focused entry.
+		/// Brings up the soft keyboard for the focused entry; drawing it is the platform renderer's.
 		/// </summary>
 		public void ShowKeyboard()
 		{
-			Focus();
 		}
 	}
 }
