@@ -7,7 +7,8 @@ using Xamarin.Forms;
 namespace LanriZo.Views
 {
 	/// <summary>
-	/// Logs the agent in; on success it tells the start screen ("LoginSuccess") and shows home.
+	/// Logs the agent in; on success it shows home and tells the start screen and the master page
+	/// ("LoginSuccess").
 	/// </summary>
 	public partial class LoginPage : ContentPage
 	{
@@ -23,8 +24,9 @@ namespace LanriZo.Views
 			Loading.IsVisible = false;
 			if (success)
 			{
-				MessagingCenter.Send<LoginPage, bool>(this, "LoginSuccess", true);
+				// Home first, so a link the master page replays on LoginSuccess opens over it.
 				App.Master.GoHome();
+				MessagingCenter.Send<LoginPage, bool>(this, "LoginSuccess", true);
 			}
 			else
 			{

@@ -131,8 +131,8 @@ namespace LanriZo.Views
                         // When home is not showing, the video request is stored so the home page
                         // can start playback once shown.
                         HomePage.currentVideoState = VideoState.PLAY;
+                        GoHome();
                     }
-                    GoHome();
                     menuPage.MenuItemsListView.SelectedItem = null;
                     IsPresented = false;
                     return;
@@ -197,6 +197,7 @@ namespace LanriZo.Views
                 // session is valid.
                 if (first)
                 {
+                    first = false;
                     NavigateUrlControl(currentMessage);
                 }
 
@@ -335,6 +336,7 @@ namespace LanriZo.Views
 
             IsPresented = false;
             IsGestureEnabled = false;
+            started = false;
             App.AuthProvider.logout();
             // With the session cleared, this shows the start screen.
             ShowLoginDialog();
@@ -389,21 +391,28 @@ namespace LanriZo.Views
         {
             MessagingCenter.Subscribe<IMessageSender, string>(this, MessagesConstant.LinkMessage,
                  QuickActionAddItem);
+            // A login from the login page replays a kept link, as ShowLoginDialog does.
+            MessagingCenter.Subscribe<LoginPage, bool>(this, "LoginSuccess", (sender, success) =>
+            {
+                if (first)
+                {
+                    first = false;
+                    NavigateUrlControl(currentMessage);
+                }
+            });
         }
 
         void QuickActionAddItem(IMessageSender sender, string message)
         {
 
-            // Before login completes the message is only stored; ShowLoginDialog replays it once
-            // started is true.
+            // Before login completes the message is only stored; ShowLoginDialog, or the answer to
+            // the login page's LoginSuccess, replays it once.
             if (started)
             {
                 NavigateUrlControl(message);
-
+                return;
             }
             currentMessage = message;
-            // first stays true after replay, so a later successful login replays the last stored
-            // message again.
             first = true;
 
 
