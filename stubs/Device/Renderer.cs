@@ -1,6 +1,6 @@
 // What the platform renderers do on a phone, without drawing anything: they mark every element as
 // shown (IsPlatformEnabled, without which alerts and animations never run), move the focus when
-// the app asks, send Appearing/Disappearing as pages come and go, and open the alerts.
+// the app asks, finish its scrolls, send Appearing/Disappearing as pages come and go, and open the alerts.
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
@@ -41,6 +41,8 @@ namespace LanriZo.DeviceStandIn
                 ((IElementController)ve).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, args.Focus);
                 args.Result = true;
             };
+            if (ve is ScrollView scroll)   // the renderer scrolls and reports the scroll done
+                ((IScrollViewController)scroll).ScrollToRequested += (s, args) => ((IScrollViewController)scroll).SendScrollFinished();
             ve.IsPlatformEnabled = true;
         }
 
