@@ -309,7 +309,7 @@ namespace LanriZo.Views
         }
 
 
-        public async void logout()
+        public async System.Threading.Tasks.Task logout()
         {
 
             GoHome();
@@ -409,16 +409,15 @@ namespace LanriZo.Views
 
         }
 
-        void NavigateUrlControl(string message)
+        async void NavigateUrlControl(string message)
         {
 
 
             if (message == "Register")
             {
-                // Logout swaps Detail to the start screen asynchronously, so this push may go onto
-                // the page that was current before that switch.
-                logout();
-                Detail.Navigation.PushAsync(new ClientRegistation());
+                // Logout swaps Detail to the start screen asynchronously, so the push waits for it.
+                await logout();
+                await Detail.Navigation.PushAsync(new ClientRegistation());
 
             }
             else if (message == "send-invite")
