@@ -297,7 +297,7 @@ namespace LanriZo.ViewModels
         /// </summary>
         public async Task<string> CreateAgent()
         {
-
+            ErrorMessageHelper.Instance.clear();
             UserName = Email;
             Phone = Phone.Contains("-") ? Phone.Replace("-", "") : Phone ;
             var Creation = await App.AuthProvider.registerAgent(this.ViewModelToModel());
