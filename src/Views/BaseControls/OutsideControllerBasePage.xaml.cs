@@ -336,7 +336,9 @@ namespace LanriZo.Views.BaseControls
 
         public void GestureFrema_SwipeRight(object sender, EventArgs e)
         {
-            App.Master.GoBack(true);
+            // A page that sets App.disableGesture (the last registration step) blocks the swipe back.
+            if (!App.disableGesture)
+                App.Master.GoBack(true);
         }
 
         protected override void OnAppearing()
