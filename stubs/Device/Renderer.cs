@@ -1,6 +1,6 @@
 // What the platform renderers do on a phone, without drawing anything: they mark every element as
 // shown (IsPlatformEnabled, without which alerts and animations never run), move the focus when
-// the app asks, send Appearing/Disappearing as pages come and go, and open the alerts.
+// the app asks, finish its scrolls, send Appearing/Disappearing as pages come and go, and open the alerts.
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
