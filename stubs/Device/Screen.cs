@@ -77,6 +77,7 @@ namespace LanriZo.DeviceStandIn
                 Image i => Tree.SourceName(i.Source),
                 ImageButton ib => Tree.SourceName(ib.Source),
                 WebView w => (w.Source as UrlWebViewSource)?.Url ?? "(html)",
+                LanriZo.Views.Controls.ExtendedVideoPlayer v => $"{v.PlayerAction} at {v.Seek}",   // what the player renderer is told
                 _ => Tree.TextOf(e) is { } t && t.Trim().Length > 0 ? Quote(t) : null,
             };
             if (detail == null && string.IsNullOrEmpty(e.StyleId))
