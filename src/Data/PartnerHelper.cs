@@ -7,11 +7,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace LanriZo.Data
 {
     /// <summary>
-    /// Holds the partner list loaded once by Init. PartnerList stays null until Init finishes.
+    /// Holds the partner list loaded once by Init. PartnerList stays null until Init finishes, and
+    /// after a failed status.
     /// </summary>
     public class PartnerHelper
     {
@@ -26,10 +28,10 @@ namespace LanriZo.Data
         }
 
         /// <summary>
-        /// async void: callers cannot await it, so the getters may run before the list is filled.
+        /// Returns the loading task, which a caller may await before it reads the getters.
         /// The result is not wrapped in RequestResult, unlike the other services.
         /// </summary>
-        public async void Init()
+        public async Task Init()
         {
 
 			string method = "/api/partner";
@@ -60,31 +62,31 @@ namespace LanriZo.Data
 
 
         /// <summary>
-        /// Throws when the list is null or no partner has that name, because FirstOrDefault gives
-        /// null and its Id is then read. The same holds for the getters below.
+        /// Gives null when the list is not loaded or no partner has that name. The same holds for
+        /// the getters below.
         /// </summary>
         public string getPartner(string name = "World Financial Group")
         {
-           var item =  this.partnerList.Where(p => p.Name == name).FirstOrDefault();
-            return  item.Id;
+           var item =  this.partnerList?.Where(p => p.Name == name).FirstOrDefault();
+            return  item?.Id;
         }
 
         public string getPartnerCode(string name = "World Financial Group")
         {
-            var item = this.partnerList.Where(p => p.Name == name).FirstOrDefault();
-            return item.Code;
+            var item = this.partnerList?.Where(p => p.Name == name).FirstOrDefault();
+            return item?.Code;
         }
 
         public string getPartnerTypeCode(string name = "World Financial Group")
         {
-            var item = this.partnerList.Where(p => p.Name == name).FirstOrDefault();
-            return item.TypeCode;
+            var item = this.partnerList?.Where(p => p.Name == name).FirstOrDefault();
+            return item?.TypeCode;
         }
 
         public string getPartnerById(string id)
         {
-            var item = this.partnerList.Where(p => p.Id == id).FirstOrDefault();
-            return item.Name;
+            var item = this.partnerList?.Where(p => p.Id == id).FirstOrDefault();
+            return item?.Name;
         }
     }
 }

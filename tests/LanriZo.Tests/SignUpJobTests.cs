@@ -79,9 +79,24 @@ namespace LanriZo.Tests
                 "type txtEmail " + AppFixture.User, "type txtPassword Abcdefg1", "type txtZALTANEXCode ZX7777");
             Assert.Contains("lblEmail \"Username is invalid or already exists\"", app.Run("tap btnNext"));
             Store.Current.Partners.Clear();
-            var screen = app.Run("type txtEmail carla@example.com", "tap btnNext");
-            Assert.Contains("lblError \"Server Error please try again later\"", screen);
-            Assert.Contains("lblEmail \"Email\"", screen);
+            LoadPartners();  // the app's partner list is now empty too
+            try
+            {
+                var screen = app.Run("type txtEmail carla@example.com", "tap btnNext");
+                Assert.Contains("lblError \"Server Error please try again later\"", screen);
+                Assert.Contains("lblEmail \"Email\"", screen);
+            }
+            finally
+            {
+                Store.Reset();
+                LoadPartners();
+            }
+        }
+
+        void LoadPartners()
+        {
+            app.Phone.OnMain(() => PartnerHelper.Instance.Init());
+            app.Phone.WaitIdle();
         }
     }
 }
