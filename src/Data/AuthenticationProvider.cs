@@ -160,7 +160,7 @@ namespace LanriZo.Data
 
 		public async Task<AgentProfile> UpdateAgentProfile(AgentProfile current)
         {
-            AgentProfile success = new AgentProfile();
+            AgentProfile success = null;
 
             string relativeUrl = @"/api/agent/" + session.Id;
             string uri = Constants.NetlLawUrl + relativeUrl;
@@ -241,6 +241,10 @@ namespace LanriZo.Data
                         await VaultProvider.Instance.startVaultSession(current.UserName);
                     }
                 }
+                else
+                {
+                    success = "server error";
+                }
             }
             catch (Exception e)
             {
@@ -282,7 +286,7 @@ namespace LanriZo.Data
 
             string relativeUrl = @"/api/Agent/Email";
             string uri = Constants.NetlLawUrl + relativeUrl;
-            StringContent content = new StringContent("{\"Id\": null, \"UserName\": null,\"Password\": null,\"Email\": \"" + email + "\"}");
+            StringContent content = new StringContent("{\"Id\": null, \"UserName\": null,\"Password\": null,\"Email\": " + JsonConvert.ToString(email) + "}");
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 			setHeader(relativeUrl);
 
@@ -315,7 +319,7 @@ namespace LanriZo.Data
         public async Task<bool> IsWFGcodeTaken(string zaltanexCode) {
             bool success = false;
 
-            string relativeUrl = @"/api/agent/ZALTANEXCodeExists?zaltanexCode=" + zaltanexCode;
+            string relativeUrl = @"/api/agent/ZALTANEXCodeExists?zaltanexCode=" + Uri.EscapeDataString(zaltanexCode);
             string uri = Constants.NetlLawUrl + relativeUrl;
             setHeader(relativeUrl);
 
@@ -342,7 +346,7 @@ namespace LanriZo.Data
 		{
 			bool success = false;
 
-			string relativeUrl = @"/api/agent/UserExists?userName=" + username;
+			string relativeUrl = @"/api/agent/UserExists?userName=" + Uri.EscapeDataString(username);
 			string uri = Constants.NetlLawUrl + relativeUrl;
 			setHeader(relativeUrl);
 
