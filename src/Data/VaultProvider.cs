@@ -26,6 +26,8 @@ namespace LanriZo.Data
     {
 		private string session  ;
 		private byte[] image;
+		// The vault's own client, so its headers never reach the other services' requests.
+		private readonly HttpClient client = new HttpClient();
 		private static readonly Lazy<VaultProvider> instance = new Lazy<VaultProvider>(() => new VaultProvider());
 		public static VaultProvider Instance { get { return instance.Value; } }
 
@@ -53,11 +55,10 @@ namespace LanriZo.Data
 
             var content = new StringContent(JsonConvert.SerializeObject(userData));
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-			// Headers are reset before each call, because the shared client also carries the main
-			// API's headers.
+			// Headers are reset before each call.
 			setHeaders();
 
-			var request = await AuthenticationProvider.Instance.CurrentClient.PostAsync( Constants.VaultUrl + "/v1/session", content);
+			var request = await client.PostAsync( Constants.VaultUrl + "/v1/session", content);
 
             if (request.IsSuccessStatusCode)
             {
@@ -75,19 +76,18 @@ namespace LanriZo.Data
 
         void setHeaders()
         {
-			// Clearing removes every default header on the shared client, including ones set by
-			// AuthenticationProvider.setHeader, so the other providers must set theirs again
-			// before their own requests.
-			AuthenticationProvider.Instance.CurrentClient.DefaultRequestHeaders.Clear();
-			AuthenticationProvider.Instance.CurrentClient.DefaultRequestHeaders.Add("Environment", Constants.Environment);
-			AuthenticationProvider.Instance.CurrentClient.DefaultRequestHeaders.Add("App-Key", Constants.Vault_key);
-			AuthenticationProvider.Instance.CurrentClient.DefaultRequestHeaders.Add("Authorization", Constants.Vault_AppSecret);
+			// Clearing touches only the vault's own client, never the one AuthenticationProvider
+			// shares with the other providers.
+			client.DefaultRequestHeaders.Clear();
+			client.DefaultRequestHeaders.Add("Environment", Constants.Environment);
+			client.DefaultRequestHeaders.Add("App-Key", Constants.Vault_key);
+			client.DefaultRequestHeaders.Add("Authorization", Constants.Vault_AppSecret);
 
 			// UserToken is only added once a session exists; the session request itself goes
 			// without it.
 			if (!string.IsNullOrEmpty(session))
             {
-				AuthenticationProvider.Instance.CurrentClient.DefaultRequestHeaders.Add("UserToken", session);
+				client.DefaultRequestHeaders.Add("UserToken", session);
 			}
         }
 
@@ -111,7 +111,7 @@ namespace LanriZo.Data
 			MultipartFormDataContent form = new MultipartFormDataContent();
 			form.Add(fileContent);
 
-			var request = await AuthenticationProvider.Instance.CurrentClient.PostAsync(Constants.VaultUrl + "/v1/Document/SaveDocument", form);
+			var request = await client.PostAsync(Constants.VaultUrl + "/v1/Document/SaveDocument", form);
 
             if (request.IsSuccessStatusCode)
             {
@@ -141,7 +141,7 @@ namespace LanriZo.Data
 
             try
             {
-                 var request = await AuthenticationProvider.Instance.CurrentClient.PostAsync(Constants.VaultUrl + "/v1/Document/GetDocumentStream", content);
+                 var request = await client.PostAsync(Constants.VaultUrl + "/v1/Document/GetDocumentStream", content);
 
                 if (request.IsSuccessStatusCode)
                 {

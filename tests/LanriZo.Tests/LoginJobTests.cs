@@ -32,6 +32,7 @@ namespace LanriZo.Tests
             Assert.True(screen.Contains("TrackEvent Logged In") && screen.Contains("== HomePage"), screen);
             Assert.NotNull(LocalSessionProvider.Instance.getLocalUser());
             Assert.NotEmpty(Store.Current.VaultSessions);
+            Assert.False(AuthenticationProvider.Instance.CurrentClient.DefaultRequestHeaders.Contains("UserToken"));  // the vault's stay on its own client
             Assert.Equal(2, PlanHelper.Instance.PlanList.Count);
             Assert.Single(Initializer.Instance.Container.Resolve<InitPage>().Navigation.NavigationStack);
             Assert.Contains("lblUrl \"http://localhost:5080/a/ZX1001\"", app.Run("tap imgMenu"));
