@@ -24,10 +24,10 @@ namespace LanriZo.Data
         {
             return loginUrl +
                 "?response_type=code" +
-                "&client_id=" + clientId +
-                "&redirect_uri=" + redirectUrl +
-                "&state=" + state +
-                "&scope=" + scope;
+                "&client_id=" + Uri.EscapeDataString(clientId) +
+                "&redirect_uri=" + Uri.EscapeDataString(redirectUrl) +
+                "&state=" + Uri.EscapeDataString(state) +
+                "&scope=" + Uri.EscapeDataString(scope);
         }
 
         public async Task<Action> ProccessAction(string url)
@@ -46,7 +46,11 @@ namespace LanriZo.Data
                     }
                 }
                 result = code.Split(new string[] { "code=" }, StringSplitOptions.None).ToList();
-                await this.GetProfile(result[1]);
+                // Logged in only when the code was exchanged for a token.
+                if (string.IsNullOrEmpty(await this.GetProfile(result[1])))
+                {
+                    return Action.CANCELED;
+                }
                 return Action.LOGGEDIN;
             }
 
@@ -82,6 +86,7 @@ namespace LanriZo.Data
                 if (response.IsSuccessStatusCode)
                 {
                     var countentResult = await response.Content.ReadAsStringAsync();
+                    return countentResult;
 
                 }
             }

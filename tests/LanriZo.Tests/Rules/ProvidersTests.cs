@@ -60,11 +60,19 @@ namespace LanriZo.Tests.Rules
         }
 
         [Fact]
-        public async Task SendInviteIsFalseOnAFailedStatus()
+        public async Task InviteAndFreeTrialAreFalseOnAFailedStatus()
         {
             app.LogIn();
+            Assert.False(await NorvetixProvider.Instance.SendFreeTrialInvite(null));  // no body: the route answers 400
             Store.Current.Agents.RemoveAll(a => a.Email == AppFixture.User);  // the invitation route now answers 404
             Assert.False(await NorvetixProvider.Instance.SendInvite("friend@example.com"));
+        }
+
+        [Fact]
+        public async Task ExternalLoginIsNotLoggedInWhenTheCodeGetsNoToken()
+        {
+            var login = new ExternalLoginHelper { tockenUrl = Constants.PartnerUrl + "/oauth/token", redirectUrl = "https://agent-service.example/callback" };
+            Assert.Equal(Action.CANCELED, await login.ProccessAction("https://agent-service.example/callback?state=s&code=abc"));
         }
     }
 }
