@@ -20,7 +20,7 @@ namespace LanriZo.Views
 				clientId = "YOUR_GOOGLE_CLIENT_ID.apps.googleusercontent.com",
 				clientSecret = "YOUR_GOOGLE_CLIENT_SECRET",
 				loginUrl = "https://accounts.google.com/o/oauth2/v2/auth",
-				redirectUrl = "http://agent-service.example/api/Agent/GooglePlusAuthCallback",
+				redirectUrl = "https://agent-service.example/api/Agent/GooglePlusAuthCallback",
 				tockenUrl = "https://www.googleapis.com/oauth2/v4/token",
 				state = "YOUR_OAUTH_STATE",
 				scope = "email profile"
