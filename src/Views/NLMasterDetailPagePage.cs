@@ -166,7 +166,7 @@ namespace LanriZo.Views
             };
         }
 
-        async void ShowLoginDialog()
+        async System.Threading.Tasks.Task ShowLoginDialog()
         {
 
             var oldCreds = LocalSessionProvider.Instance.getLocalUser();
@@ -338,8 +338,8 @@ namespace LanriZo.Views
             IsGestureEnabled = false;
             started = false;
             App.AuthProvider.logout();
-            // With the session cleared, this shows the start screen.
-            ShowLoginDialog();
+            // With the session cleared, this shows the start screen before logout ends.
+            await ShowLoginDialog();
 
         }
 
