@@ -18,9 +18,12 @@ namespace LanriZo.Views
 
 		public async void selectPlans(object sender, System.EventArgs e){
 			var item = PlansList.SelectedItem as IPlanDetailViewModel;
-			// A deselection also raises ItemSelected, with SelectedItem null, so item can be null
-			// here.
+			// A deselection also raises ItemSelected, with SelectedItem null, and opens nothing.
+			if (item == null)
+				return;
 			await Navigation.PushModalAsync(new BenefitsPage(item));
+			// Cleared, so tapping the same plan again opens it again.
+			PlansList.SelectedItem = null;
 		}
 		protected override void OnAppearing ()
 		{

@@ -24,6 +24,8 @@ namespace LanriZo.Tests
                 && benefits.Contains("lblDesc \"Help with moving traffic violations.\""), benefits);
 
             Assert.Contains("== PlanOverviewPage", app.Run("tap CLOSE"));
+            Assert.Contains("== BenefitsPage", app.Run("select PlansList Premium Plan"));  // the same plan opens again
+            app.Run("tap CLOSE");
         }
     }
 }
