@@ -19,7 +19,8 @@ namespace LanriZo.Views.Templates
 		/// <summary>
 		/// Step starts at 1 and selects the highlighted breadcrumb dot.
 		/// </summary>
-		public static readonly BindableProperty StepIntProperty = BindableProperty.Create ("Step", typeof(int), typeof(NavBarTemplate), 1, BindingMode.TwoWay);
+		public static readonly BindableProperty StepIntProperty = BindableProperty.Create ("Step", typeof(int), typeof(NavBarTemplate), 1, BindingMode.TwoWay,
+			propertyChanged: (bindable, oldValue, newValue) => ((NavBarStepsTemplate)bindable).changeImage((int)newValue));
 
 		public string Title{
 			get { return (string)GetValue (TitleStringProperty); }
@@ -78,8 +79,8 @@ namespace LanriZo.Views.Templates
 		}
 
 		/// <summary>
-		/// Setting Step through this property repaints the dots, but a value set through a binding
-		/// only goes through SetValue and does not call changeImage.
+		/// Any change of Step, through this property, a binding or a style, repaints the dots; this
+		/// setter repaints them for an unchanged value too.
 		/// </summary>
 		public int Step{
 			get { return (int)GetValue (StepIntProperty); }
