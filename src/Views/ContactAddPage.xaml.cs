@@ -59,10 +59,13 @@ namespace LanriZo.Views
                     var plansView = new PlansPage(plansModel, paymentInfoView);
                     await ((NavigationPage)App.Master.Detail).PushAsync(plansView);
                 }
+                else if (PlanHelper.Instance.PlanList.Count == 0)
+                {
+                    // No plan to sell: the contact stays on this page.
+                    await DisplayAlert("Alert", "No plans are available, please try later.", "Ok");
+                }
                 else
                 {
-                    // FirstOrDefault returns null on an empty list, so this branch expects at
-                    // least one plan.
                     var paymentTermsModel = PlanHelper.Instance.PlanList.FirstOrDefault().Prices;
                     var paymentInfoModel = Initializer.Instance.Container.Resolve<IPaymentInfoViewModel>();
                     paymentTermsModel.currentContact = (IContactViewModel)BindingContext;

@@ -74,6 +74,10 @@ namespace LanriZo.Views
             }
             catch (Exception)
             {
+                // The home page is usable again, and the user is told.
+                Home.Loading.IsVisible = false;
+                App.Master.IsGestureEnabled = true;
+                await Home.DisplayAlert("Alert", "An error occurred, please try later.", "Ok");
             }
 
         }
@@ -119,6 +123,7 @@ namespace LanriZo.Views
             {
 
                 Loading.IsVisible = false;
+                await DisplayAlert("Alert", "An error occurred, please try later.", "Ok");
             }
 		}
 

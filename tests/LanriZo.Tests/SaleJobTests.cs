@@ -1,4 +1,5 @@
 using System.Linq;
+using LanriZo.Data;
 using LanriZo.Server;
 using Xamarin.Forms;
 using Xunit;
@@ -64,6 +65,24 @@ namespace LanriZo.Tests
             Assert.True(screen.Contains("== SuccessMessageModalPage"), screen);
             Assert.Contains(Store.Current.FreeTrials, t => t.Email == "jane@example.com");
             Assert.Empty(Store.Current.Clients);
+        }
+
+        [Fact]
+        public void RegisteringAClientSaysSoWhenThePlansFailOrThereAreNone()
+        {
+            app.LogIn();
+            var partner = Store.Current.AgentByLogin(AppFixture.User).PartnerId;
+            Store.Current.Plans.Remove(partner);  // the partner's plan table now answers 404
+            PlanHelper.Instance.clear();
+            var screen = app.Run("tap REGISTER A CLIENT");
+            Assert.True(screen.Contains("== HomePage") && screen.Contains("[alert] \"Alert\"") && !screen.Contains("Loading"), screen);
+            Assert.True(App.Master.IsGestureEnabled);
+
+            Store.Current.Plans[partner] = new Server.Models.PartnerPlan();  // a plan table with no plan
+            app.Run("answer Ok");
+            screen = AddContact("jane@example.com");
+            Assert.True(screen.Contains("== ContactAddPage") && screen.Contains("No plans are available"), screen);
+            app.Run("answer Ok");
         }
 
         [Fact]
