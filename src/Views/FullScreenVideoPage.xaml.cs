@@ -18,6 +18,9 @@ namespace LanriZo.Views
 		}
 
 		protected override void OnAppearing(){
+			// The player and its exit button are added once; appearing again keeps them.
+			if (videoView != null)
+				return;
 			videoView = new ExtendedVideoPlayer ();
 			videoView.setOntop = true;
 			videoView.AutoPlay = true;
@@ -40,6 +43,7 @@ namespace LanriZo.Views
 			Image exitBut = new Image ();
 			exitBut.Source = ImageSource.FromFile ("fullscreenexit.png");
 			exitBut.Aspect = Aspect.AspectFit;
+			exitBut.GestureRecognizers.Add (new TapGestureRecognizer { Command = new Command (App.goback) });
 			rlyVideo.Children.Add (
 				exitBut,
 				Constraint.RelativeToParent ((parent) => {
