@@ -23,9 +23,8 @@ namespace LanriZo.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Parses a full month name, not the three letter form Convert produces, so a round
-            // trip of "JAN" fails.
-            return DateTime.ParseExact(value.ToString(), "MMMM", CultureInfo.CurrentCulture).Month;
+            // Parses the three letter form Convert produces, in any letter case, e.g. "JAN" gives 1.
+            return DateTime.ParseExact(value.ToString(), "MMM", CultureInfo.CurrentCulture).Month;
         }
 
         #endregion

@@ -12,7 +12,8 @@ namespace LanriZo.Plumbing
     {
 
         /// <summary>
-        /// Each Lazy value is created on the first Resolve and then returned on every later call.
+        /// Each Lazy value is created on the first Resolve that succeeds and then returned on every
+        /// later call.
         /// </summary>
         private readonly IDictionary<Type, Lazy<object>> registeredServices;
         public IoCContainer()
@@ -29,20 +30,20 @@ namespace LanriZo.Plumbing
             Lazy<object> result;
             if (!registeredServices.TryGetValue(typeof(TInterface), out result))
             {
-                registeredServices.Add(typeof(TInterface), new Lazy<object>(() => CreateInstance(typeof(TType))));
+                registeredServices.Add(typeof(TInterface), new Lazy<object>(() => CreateInstance(typeof(TType)), System.Threading.LazyThreadSafetyMode.PublicationOnly));
             }
             return this;
         }
 
         /// <summary>
-        /// The factory is invoked at most once, and its result is cached.
+        /// The factory's first result is cached; a factory that throws is invoked again next time.
         /// </summary>
         public IoCContainer Bind<TInterface>(Func<TInterface> resolveFunc) where TInterface : class
         {
             Lazy<object> result;
             if (!registeredServices.TryGetValue(typeof(TInterface), out result))
             {
-                registeredServices.Add(typeof(TInterface), new Lazy<object>(resolveFunc));
+                registeredServices.Add(typeof(TInterface), new Lazy<object>(resolveFunc, System.Threading.LazyThreadSafetyMode.PublicationOnly));
             }
             return this;
         }
@@ -88,9 +89,9 @@ namespace LanriZo.Plumbing
             }
             catch (Exception)
             {
-                // A constructor that throws yields null, and Lazy caches that null for later
-                // resolves.
-                return null;
+                // A constructor that throws passes its exception on, and Lazy (PublicationOnly)
+                // caches no failure, so a later resolve tries again.
+                throw;
             }
         }
 

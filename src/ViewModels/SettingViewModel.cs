@@ -252,7 +252,7 @@ namespace LanriZo.ViewModels
                     if (file == null)
 
                         return;
-                    Stream stream = file.GetStream();
+                    using (Stream stream = file.GetStream())
                     using (MemoryStream memStream = new MemoryStream())
                     {
                         stream.CopyTo(memStream);

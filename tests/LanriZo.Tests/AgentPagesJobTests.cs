@@ -80,6 +80,7 @@ namespace LanriZo.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, Store.Current.Documents[agent.NodeId + ".png"]);
             screen = app.Run("tap OK", "menu SETTINGS");
             Assert.True(screen.Contains("txtCompanyCity \"Dallas\"") && screen.Contains("imgProfile (StreamImageSource)"), screen);
+            Assert.Contains("txtPhone \"12345\"", app.Run("type txtPhone 12345", "tap btnSave", "tap OK", "menu SETTINGS"));
             File.Delete(photo);
         }
 

@@ -21,9 +21,9 @@ namespace LanriZo.Plumbing.Translation
             viewModel.Email = model.Email;
             viewModel.UserName = model.UserName;
             viewModel.SecurityUserId = model.SecurityUserId;
-            // An undashed number is split 3-3-rest, for example "5551234567" becomes
-            // "555-123-4567". It needs at least 6 characters.
-            if (!string.IsNullOrEmpty(model.Phone) && !model.Phone.Contains("-"))
+            // An undashed number of at least 6 characters is split 3-3-rest, for example
+            // "5551234567" becomes "555-123-4567"; a shorter one stays as it is.
+            if (!string.IsNullOrEmpty(model.Phone) && !model.Phone.Contains("-") && model.Phone.Length >= 6)
             {
                 model.Phone = string.Format("{0}-{1}-{2}", model.Phone.Substring(0, 3), model.Phone.Substring(3, 3), model.Phone.Substring(6));
             }

@@ -21,12 +21,12 @@ namespace LanriZo.Tests.Rules
         }
 
         [Fact]
-        public void MonthNumberIsShownAsItsAbbreviation()
+        public void MonthNumberIsShownAsItsAbbreviationAndReadBack()
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             var converter = new MonthNameConverter();
             Assert.Equal("MAR", converter.Convert(3, typeof(string), null, null));
-            Assert.Equal(3, converter.ConvertBack("March", typeof(int), null, null));
+            Assert.Equal(3, converter.ConvertBack("MAR", typeof(int), null, null));
         }
 
         // The seeded states: AZ CA FL GA IL NY TX WA; the picker's index 0 is its blank item.
