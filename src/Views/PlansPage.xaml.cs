@@ -23,12 +23,15 @@ namespace LanriZo.Views
 
         public async void selectPlans(object sender, EventArgs e)
         {
-            // Assumes a plan is selected; with no selection the cast yields null and the Prices
-            // access throws.
+            // A deselection also raises ItemSelected, with SelectedItem null, and opens nothing.
+            if (PlansList.SelectedItem == null)
+                return;
             var current = (PlansList.SelectedItem as IPlanDetailViewModel).Prices;
             current.currentContact = (BindingContext as IPlansViewModel).CurrentContact;
             AnalyticTracker.TrackEvent(AnalyticEvents.NextPaymentTerms);
             await goToList(current) ;
+            // Cleared, so choosing the same plan again after going back opens it again.
+            PlansList.SelectedItem = null;
         }
 
         public void cliked(object sender, EventArgs e)

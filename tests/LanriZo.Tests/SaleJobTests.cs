@@ -29,7 +29,8 @@ namespace LanriZo.Tests
             Billing.Approve = true;
             AddContact("jane@example.com");
             Assert.Contains("lblTitle \"Basic Plan\"", app.Run("tap info"));
-            app.Run("tap CLOSE", "select PlansList Premium Plan", "tap lblTitle1", "type txtCardNumber 4111111111111111");
+            // back from the terms, the same plan is chosen again
+            app.Run("tap CLOSE", "select PlansList Premium Plan", "back", "select PlansList Premium Plan", "tap lblTitle1", "type txtCardNumber 4111111111111111");
 
             var noExpiry = app.Run("tap btnNext");
             Assert.True(noExpiry.Contains("== PaymentInfoPage") && noExpiry.Contains("\"Invalid date\""), noExpiry);
