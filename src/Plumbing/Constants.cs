@@ -40,21 +40,21 @@ namespace LanriZo.Plumbing
         {
             get
             {
-                string dev = string.Empty;
+                string environment = string.Empty;
 
                 switch (AuthenticationProvider.Instance.endPoints)
                 {
                     case 0:  //prod
-                        dev = "Prod";
+                        environment = "Prod";
                         break;
                     case 1: //dev
-                        dev = "Dev";
+                        environment = "Dev";
                         break;
                     case 2: //test
-                        dev = "test";
+                        environment = "test";
                         break;
                 }
-                return dev;
+                return environment;
 
             }
 
@@ -99,27 +99,27 @@ namespace LanriZo.Plumbing
         {
             get
             {
-                string agentsůěPröď = string.Empty;
+                string agentsUrl = string.Empty;
 
                 switch (AuthenticationProvider.Instance.endPoints)
                 {
                     case 0:  //prod
-                        agentsůěPröď = "https://agent-api.example";
+                        agentsUrl = "https://agent-api.example";
                         break;
                     case 1: //dev
-                        agentsůěPröď = "http://agent-service-dev.example";
+                        agentsUrl = "http://agent-service-dev.example";
                         break;
                     case 2: //test
-                        agentsůěPröď = "http://agent-api-test.example";
+                        agentsUrl = "http://agent-api-test.example";
                         break;
                     case 3: //this machine
-                        agentsůěPröď = "http://localhost:5080";
+                        agentsUrl = "http://localhost:5080";
                         break;
                     default:
-                        agentsůěPröď = "http://agent-service-dev.example";
+                        agentsUrl = "http://agent-service-dev.example";
                         break;
                 }
-                return agentsůěPröď;
+                return agentsUrl;
             }
         }
 
@@ -133,27 +133,27 @@ namespace LanriZo.Plumbing
 
             get
             {
-                string partnersůěPröď = string.Empty;
+                string partnersUrl = string.Empty;
 
                 switch (AuthenticationProvider.Instance.endPoints)
                 {
                     case 0: //prod
-                        partnersůěPröď = "https://partner-api.example";
+                        partnersUrl = "https://partner-api.example";
                         break;
                     case 1: //dev
-                        partnersůěPröď = "http://partner-service.example";
+                        partnersUrl = "http://partner-service.example";
                         break;
                     case 2: //test
-                        partnersůěPröď = "http://partner-api-test.example";
+                        partnersUrl = "http://partner-api-test.example";
                         break;
                     case 3: //this machine
-                        partnersůěPröď = "http://localhost:5080";
+                        partnersUrl = "http://localhost:5080";
                         break;
                     default:
-                        partnersůěPröď = "http://partner-service.example";
+                        partnersUrl = "http://partner-service.example";
                         break;
                 }
-                return partnersůěPröď;
+                return partnersUrl;
             }
         }
 
@@ -161,27 +161,27 @@ namespace LanriZo.Plumbing
         {
             get
             {
-                string paymentsůěPröď = string.Empty;
+                string paymentsUrl = string.Empty;
 
                 switch (AuthenticationProvider.Instance.endPoints)
                 {
                     case 0:                     //prod
-                        paymentsůěPröď = "https://payment-api.example";
+                        paymentsUrl = "https://payment-api.example";
                         break;
                     case 1:                       //dev
-                        paymentsůěPröď = "http://payment-service-dev.example";
+                        paymentsUrl = "http://payment-service-dev.example";
                         break;
                     case 2:                       //test
-                        paymentsůěPröď = "http://payment-api-test.example";
+                        paymentsUrl = "http://payment-api-test.example";
                         break;
                     case 3: //this machine
-                        paymentsůěPröď = "http://localhost:5080";
+                        paymentsUrl = "http://localhost:5080";
                         break;
                     default:
-                        paymentsůěPröď = "http://payment-service-dev.example";
+                        paymentsUrl = "http://payment-service-dev.example";
                         break;
                 }
-                return paymentsůěPröď;
+                return paymentsUrl;
 
 
             }
@@ -196,27 +196,27 @@ namespace LanriZo.Plumbing
             get
             {
                 
-                string clientsůěPröď = string.Empty;
+                string clientsUrl = string.Empty;
 
                 switch (AuthenticationProvider.Instance.endPoints)
                 {
                     case 0:  //prod
-                        clientsůěPröď = "https://client-api.example";
+                        clientsUrl = "https://client-api.example";
                         break;
                     case 1: //dev
-                        clientsůěPröď = "http://client-service-dev.example";
+                        clientsUrl = "http://client-service-dev.example";
                         break;
                     case 2://test
-                        clientsůěPröď = "http://client-api-test.example";
+                        clientsUrl = "http://client-api-test.example";
                         break;
                     case 3: //this machine
-                        clientsůěPröď = "http://localhost:5080";
+                        clientsUrl = "http://localhost:5080";
                         break;
                     default:
-                        clientsůěPröď = "http://client-service-dev.example";
+                        clientsUrl = "http://client-service-dev.example";
                         break;
                 }
-                return clientsůěPröď;
+                return clientsUrl;
 
 
 
@@ -232,24 +232,24 @@ namespace LanriZo.Plumbing
         {
             get
             {
-                string PlanIddgdsbvdsb = string.Empty;
+                string planId = string.Empty;
 
                 switch (AuthenticationProvider.Instance.endPoints)
                 {
                     case 0:// prod
-                        PlanIddgdsbvdsb = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
+                        planId = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
                         break;
                     case 1://dev
-                        PlanIddgdsbvdsb = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
+                        planId = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
                         break;
                     case 2://test
-                        PlanIddgdsbvdsb = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
+                        planId = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
                         break;
                     default:
-                        PlanIddgdsbvdsb = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
+                        planId = "98243e56-c6ba-4b07-a0bc-5265d3fc6b8b";
                         break;
                 }
-                return PlanIddgdsbvdsb;
+                return planId;
 
             }
         }
