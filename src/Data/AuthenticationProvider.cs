@@ -87,8 +87,8 @@ namespace LanriZo.Data
                 if (response.IsSuccessStatusCode)
                 {
                     string result = await response.Content.ReadAsStringAsync();
-                    RequestResult<UserRequest> resuesLogin = JsonConvert.DeserializeObject<RequestResult<UserRequest>>(result);
-                    session = resuesLogin.Body;
+                    RequestResult<UserRequest> loginResult = JsonConvert.DeserializeObject<RequestResult<UserRequest>>(result);
+                    session = loginResult.Body;
                     session.Password = password;
                     if (LocalSessionProvider.Instance.getLocalUser() == null)
                     {
@@ -209,22 +209,22 @@ namespace LanriZo.Data
                 {
                     string result = await response.Content.ReadAsStringAsync();
 
-                    RequestResult<AgentProfile> profileUpdateResult = JsonConvert.DeserializeObject<RequestResult<AgentProfile>>(result);
-                    AgentProfile profileCreated = profileUpdateResult.Body;
+                    RequestResult<AgentProfile> registrationResult = JsonConvert.DeserializeObject<RequestResult<AgentProfile>>(result);
+                    AgentProfile profileCreated = registrationResult.Body;
                     if (profileCreated == null)
                     {
-                        success = profileUpdateResult.Message;
+                        success = registrationResult.Message;
 
                         //Save message in shared instance if Action is unsuccessfull
-                        if (string.IsNullOrEmpty(profileUpdateResult.SourceField))
+                        if (string.IsNullOrEmpty(registrationResult.SourceField))
                         {
-                            ErrorMessageHelper.Instance.Error = profileUpdateResult.Message;
+                            ErrorMessageHelper.Instance.Error = registrationResult.Message;
                             ErrorMessageHelper.Instance.ObjectType = current.GetType().Name;
                         }
                         else
                         {
-                            ErrorMessageHelper.Instance.ValidatonError = profileUpdateResult.Message;
-                            ErrorMessageHelper.Instance.ValidatedObject = profileUpdateResult.SourceField;
+                            ErrorMessageHelper.Instance.ValidatonError = registrationResult.Message;
+                            ErrorMessageHelper.Instance.ValidatedObject = registrationResult.SourceField;
                         }
                     }
                     else
@@ -264,11 +264,11 @@ namespace LanriZo.Data
                 HttpResponseMessage response = await Client.GetAsync(uri);
                 if (response.IsSuccessStatusCode) {
                     string result = await response.Content.ReadAsStringAsync();
-                    RequestResult<string> resuesLogin = JsonConvert.DeserializeObject<RequestResult<string>>(result);
+                    RequestResult<string> urlResult = JsonConvert.DeserializeObject<RequestResult<string>>(result);
 
-                    if (!string.IsNullOrEmpty(resuesLogin.Body))
+                    if (!string.IsNullOrEmpty(urlResult.Body))
                     {
-                        url = resuesLogin.Body;
+                        url = urlResult.Body;
                         Initializer.Instance.Container.Resolve<MenuPage>().setUrl();
                     }
                 }
@@ -296,15 +296,15 @@ namespace LanriZo.Data
                 if (response.IsSuccessStatusCode)
                 {
                     string result = await response.Content.ReadAsStringAsync();
-                    RequestResult<string> resuesLogin = JsonConvert.DeserializeObject<RequestResult<string>>(result);
+                    RequestResult<string> emailResult = JsonConvert.DeserializeObject<RequestResult<string>>(result);
 
-                    if (!string.IsNullOrEmpty(resuesLogin.Body))
+                    if (!string.IsNullOrEmpty(emailResult.Body))
                     {
-                        success = resuesLogin.Body;
+                        success = emailResult.Body;
                     }
                     else
                     {
-                        ErrorMessageHelper.Instance.Error = resuesLogin.Message;
+                        ErrorMessageHelper.Instance.Error = emailResult.Message;
                     }
                 }
             }
@@ -328,8 +328,8 @@ namespace LanriZo.Data
                 if (response.IsSuccessStatusCode)
                 {
                     string result = await response.Content.ReadAsStringAsync();
-                    RequestResult<bool> resultString = JsonConvert.DeserializeObject<RequestResult<bool>>(result);
-                    if (!string.IsNullOrEmpty(resultString.Message))
+                    RequestResult<bool> takenResult = JsonConvert.DeserializeObject<RequestResult<bool>>(result);
+                    if (!string.IsNullOrEmpty(takenResult.Message))
                     {
                         success = true;
                     }
@@ -356,8 +356,8 @@ namespace LanriZo.Data
 				if (response.IsSuccessStatusCode)
 				{
 					string result = await response.Content.ReadAsStringAsync();
-					RequestResult<bool> resultString = JsonConvert.DeserializeObject<RequestResult<bool>>(result);
-					if (!string.IsNullOrEmpty(resultString.Message))
+					RequestResult<bool> takenResult = JsonConvert.DeserializeObject<RequestResult<bool>>(result);
+					if (!string.IsNullOrEmpty(takenResult.Message))
 					{
 						success = true;
 					}

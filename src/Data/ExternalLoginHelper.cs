@@ -85,8 +85,7 @@ namespace LanriZo.Data
 
                 if (response.IsSuccessStatusCode)
                 {
-                    var countentResult = await response.Content.ReadAsStringAsync();
-                    return countentResult;
+                    return await response.Content.ReadAsStringAsync();
 
                 }
             }

@@ -27,16 +27,7 @@ namespace LanriZo.Data
 
         public UserRequest getLocalUser()
         {
-
-            UserRequest clientInfoDB = null;
-
-            clientInfoDB = database.Table<UserRequest>().FirstOrDefault();
-            if (clientInfoDB != null)
-            {
-                return clientInfoDB;
-            }
-
-            return null;
+            return database.Table<UserRequest>().FirstOrDefault();
         }
 
         public void RemoveLocalUser()

@@ -214,8 +214,7 @@ namespace LanriZo.Data
                 {
                     var data = await request.Content.ReadAsStringAsync();
                     var result = JsonConvert.DeserializeObject<RequestResult<string>>(data);
-                    var test = result.Body;
-                    if (!string.IsNullOrEmpty(test) && test.ToLower() == "ok")
+                    if (!string.IsNullOrEmpty(result.Body) && result.Body.ToLower() == "ok")
                     {
                         success = true;
                     }else
@@ -254,9 +253,8 @@ namespace LanriZo.Data
 				{
 					var data = await request.Content.ReadAsStringAsync();
 					var result = JsonConvert.DeserializeObject<RequestResult<ContactInviteData>>(data);
-					var test = result.Body;
 							
-					if (test != null )
+					if (result.Body != null )
 					{
 						AnalyticTracker.TrackEvent(Plumbing.DependendyStructs.AnalyticEvents.InviteClient);
                         success = true;

@@ -46,9 +46,7 @@ namespace LanriZo.Data
             if (request.IsSuccessStatusCode)
             {
                 var data = await request.Content.ReadAsStringAsync();
-                var result = JsonConvert.DeserializeObject<List<Partner>>(data);
-
-                    partnerList = result;
+                partnerList = JsonConvert.DeserializeObject<List<Partner>>(data);
 
             }
             }
