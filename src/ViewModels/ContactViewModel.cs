@@ -79,7 +79,7 @@ namespace LanriZo.ViewModels
 
 				// A failed client call leaves created false, so the contact will be added again on
 				// retry.
-				this.created = current==null?false:true;
+				this.created = current != null;
 
 				return this.current;
 			}

@@ -296,13 +296,11 @@ namespace LanriZo.ViewModels
         {
             if (item == "ExpYear")
             {
-                var cYear = DateTime.Now.Year + index;
-                ExpirationYear = cYear.ToString();
+                ExpirationYear = (DateTime.Now.Year + index).ToString();
             }
             if (item == "ExpMonth")
             {
-                var mt = index + 1;
-                ExpirationMonth = mt.ToString("00");
+                ExpirationMonth = (index + 1).ToString("00");
             }
         }
 

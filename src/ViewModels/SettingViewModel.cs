@@ -116,9 +116,7 @@ namespace LanriZo.ViewModels
         /// </summary>
         public void getValues()
         {
-            var agentprofile = App.AuthProvider.Profile;
-
-            this.CopyModelToViewModel(agentprofile);
+            this.CopyModelToViewModel(App.AuthProvider.Profile);
             profile = VaultProvider.Instance.ProfileImage;
             Refresh();
 
@@ -192,16 +190,16 @@ namespace LanriZo.ViewModels
             {
                 this.CopyModelToViewModel(Profile);
                 
-                var ProfileImage = true;
+                var imageSaved = true;
                 if (profile != null)
                 {
-                     ProfileImage = await VaultProvider.Instance.SaveImage(profile);
+                     imageSaved = await VaultProvider.Instance.SaveImage(profile);
                 }
                  
 
                 Refresh();
 
-                return ProfileImage;
+                return imageSaved;
             }
             else
             {
@@ -440,8 +438,8 @@ namespace LanriZo.ViewModels
             if (string.IsNullOrEmpty(ZALTANEXCode))
             { return "ZALTANEX"; }
             
-                var wtgIsTaken = await App.AuthProvider.IsWFGcodeTaken(ZALTANEXCode);
-                if (wtgIsTaken)
+                var codeIsTaken = await App.AuthProvider.IsWFGcodeTaken(ZALTANEXCode);
+                if (codeIsTaken)
                 {
                     ErrorMessageHelper.Instance.ValidatonError = "ZALTANEX Code exists";
                     ErrorMessageHelper.Instance.ValidatedObject = "txt";                 

@@ -170,9 +170,9 @@ namespace LanriZo.Plumbing.Translation
                 PriceName = model.PriceName,
                 NormalPrice = model.NormalPrice,
                 IdPlanType = model.IdPlanType,
-                yearly = model.IdPlanType == "ANU" ? true : false,
-                monthly = model.IdPlanType == "MON" ? true : false,
-                Trial = model.IdPlanType == "TRI" ? true : false
+                yearly = model.IdPlanType == "ANU",
+                monthly = model.IdPlanType == "MON",
+                Trial = model.IdPlanType == "TRI"
             };
         }
 
