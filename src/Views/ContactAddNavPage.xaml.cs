@@ -14,7 +14,7 @@ namespace LanriZo.Views
         /// Shared by all instances. The first PaymentTermsPage that is resolved is pushed again on
         /// every later visit.
         /// </summary>
-        public static Page test;
+        public static Page paymentTermsPage;
         public ContactAddNavPage(IContactViewModel viewModel)
         {
             Title = "Add Contact";
@@ -37,8 +37,8 @@ namespace LanriZo.Views
         }
 
         public async void goToBenefits(object sender, EventArgs e){ 
-            test = test != null ? test : Initializer.Instance.Container.Resolve<PaymentTermsPage> ();
-            await ((NavigationPage)App.Master.Detail).PushAsync (test);
+            paymentTermsPage = paymentTermsPage != null ? paymentTermsPage : Initializer.Instance.Container.Resolve<PaymentTermsPage> ();
+            await ((NavigationPage)App.Master.Detail).PushAsync (paymentTermsPage);
             
         }
         public async void showLabel(object sender, EventArgs e)

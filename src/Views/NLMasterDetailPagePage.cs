@@ -33,10 +33,10 @@ namespace LanriZo.Views
         ICollection<NLMenuItem> MenuItems;
         NLMenuItem Home;
         /// <summary>
-        /// started turns true once login succeeds; first marks that a link message arrived and
+        /// started turns true once login succeeds; linkPending marks that a link message arrived and
         /// should be replayed after login.
         /// </summary>
-        bool started, first;
+        bool started, linkPending;
            NavigationPage BaseInitPage;
         string currentMessage;
         public NLMasterDetailPagePage(MenuPage menuPage, ICollection<NLMenuItem> menuItems)
@@ -195,9 +195,9 @@ namespace LanriZo.Views
                 IsGestureEnabled = true;
                 // A link message received before login finished is handled only now, once the
                 // session is valid.
-                if (first)
+                if (linkPending)
                 {
-                    first = false;
+                    linkPending = false;
                     NavigateUrlControl(currentMessage);
                 }
 
@@ -390,19 +390,19 @@ namespace LanriZo.Views
         void SubscribeToMessages()
         {
             MessagingCenter.Subscribe<IMessageSender, string>(this, MessagesConstant.LinkMessage,
-                 QuickActionAddItem);
+                 LinkReceived);
             // A login from the login page replays a kept link, as ShowLoginDialog does.
             MessagingCenter.Subscribe<LoginPage, bool>(this, "LoginSuccess", (sender, success) =>
             {
-                if (first)
+                if (linkPending)
                 {
-                    first = false;
+                    linkPending = false;
                     NavigateUrlControl(currentMessage);
                 }
             });
         }
 
-        void QuickActionAddItem(IMessageSender sender, string message)
+        void LinkReceived(IMessageSender sender, string message)
         {
 
             // Before login completes the message is only stored; ShowLoginDialog, or the answer to
@@ -413,7 +413,7 @@ namespace LanriZo.Views
                 return;
             }
             currentMessage = message;
-            first = true;
+            linkPending = true;
 
 
         }
@@ -422,37 +422,37 @@ namespace LanriZo.Views
         {
 
 
-            if (message == "Register")
+            if (message == DeeplinkingPath.RegistrationPage)
             {
                 // Logout swaps Detail to the start screen asynchronously, so the push waits for it.
                 await logout();
                 await Detail.Navigation.PushAsync(new ClientRegistation());
 
             }
-            else if (message == "send-invite")
+            else if (message == DeeplinkingPath.SendInvitation)
             {
 
                 NavInvite();
             }
-            else if (message == "register-client")
+            else if (message == DeeplinkingPath.RegisterClient)
             {
                 NavRegistration();
 
 
             }
-            else if (message == "product-info")
+            else if (message == DeeplinkingPath.productPage)
             {
                 NavProducts();
 
 
             }
-            else if (message == "Newsfeed")
+            else if (message == DeeplinkingPath.NewsFeed)
             {
                 // iOS and other platforms use different news feed page types, each cached
                 // separately by type.
                 Detail = Device.OS == TargetPlatform.iOS ? NavigateTo(new NLMenuItem("NEWS FEED", typeof(NewsFeedPage))) : NavigateTo(new NLMenuItem("NEWS FEED", typeof(AppBoyNewsfeedPage)));
             }
-            else if (message == "settings")
+            else if (message == DeeplinkingPath.settings)
             {
                 Detail = NavigateTo(new NLMenuItem("SETTINGS", typeof(SettingPage)));
             }

@@ -192,9 +192,7 @@ namespace LanriZo.Views {
 			// MaxLength.
 			if(!string.IsNullOrEmpty(targetControl.Text) && targetControl.Text.Length > targetControl.MaxLength){
 
-				var text = targetControl.Text;
-				text = text.Remove(text.Length-1);
-				targetControl.Text =text;
+				targetControl.Text = targetControl.Text.Remove(targetControl.Text.Length-1);
 			}
 		}
 	}

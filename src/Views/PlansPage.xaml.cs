@@ -14,8 +14,8 @@ namespace LanriZo.Views
         /// Forwards the view model and the payment-terms page to the base, which goToList uses as
         /// the next page for the chosen plan's prices.
         /// </summary>
-        public PlansPage(IPlansViewModel viewModel , PaymentTermsPage benefits)
-                        : base(viewModel, benefits)
+        public PlansPage(IPlansViewModel viewModel , PaymentTermsPage paymentTermsPage)
+                        : base(viewModel, paymentTermsPage)
         {
             InitializeComponent();
             NavigationPage.SetHasNavigationBar(this, false);

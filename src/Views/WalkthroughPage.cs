@@ -159,7 +159,7 @@ namespace LanriZo.Views
         /// Moves on from the current step. Steps 1 and 2 push the next step onto the detail
         /// navigation stack, while step 3 returns home.
         /// </summary>
-        public async void goToPaymentInfo(object sender, EventArgs e)
+        public async void goToNextStep(object sender, EventArgs e)
         {
             WalkthroughPage page;
 

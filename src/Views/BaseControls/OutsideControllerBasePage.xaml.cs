@@ -195,22 +195,22 @@ namespace LanriZo.Views.BaseControls
         /// </summary>
         public async void MaskField(object sender, TextChangedEventArgs e)
         {
-            var evt = sender as ExtendedEntry;
-            if (!string.IsNullOrEmpty(evt.Text))
+            var entry = sender as ExtendedEntry;
+            if (!string.IsNullOrEmpty(entry.Text))
             {
-                if (!evt.Filled)
+                if (!entry.Filled)
                 {
                     Filled++;
                 }
-                evt.Filled = true;
+                entry.Filled = true;
             }
             else
             {
-                if (evt.Filled)
+                if (entry.Filled)
                 {
                     Filled--;
                 }
-                evt.Filled = false;
+                entry.Filled = false;
             }
 
             // Enabled only when every required field has text; Requre of zero never enables.
@@ -223,33 +223,33 @@ namespace LanriZo.Views.BaseControls
                 ButtonEnable = false;
             }
 
-            Label lbl = this.FindByName<Label>("lbl" + evt.ItemName);
-            if (!evt.IsFocused && !string.IsNullOrEmpty(evt.Placeholder) && !string.IsNullOrEmpty(evt.Text))
+            Label lbl = this.FindByName<Label>("lbl" + entry.ItemName);
+            if (!entry.IsFocused && !string.IsNullOrEmpty(entry.Placeholder) && !string.IsNullOrEmpty(entry.Text))
             {
-                evt.Placeholder = "";
+                entry.Placeholder = "";
                 lbl.IsVisible = true;
                 await lbl.FadeTo(1, 750, Easing.Linear);
             }
 
             // "123-456-7890" is 12 characters, so any longer input loses its last character, which
             // re-enters this handler.
-            if (!string.IsNullOrEmpty(evt.Text) && evt.Text.Length > 12)
+            if (!string.IsNullOrEmpty(entry.Text) && entry.Text.Length > 12)
             {
-                currentPhone = evt.Text;
+                currentPhone = entry.Text;
                 currentPhone = currentPhone.Remove(currentPhone.Length - 1);
-                evt.Text = currentPhone;
+                entry.Text = currentPhone;
             }
 
             // currentPhone holds the digits from the last pass; formatting happens only when
             // digits were added, so deleting a dash is not undone at once.
-            if (!string.IsNullOrEmpty(evt.Text) && currentPhone != evt.Text)
+            if (!string.IsNullOrEmpty(entry.Text) && currentPhone != entry.Text)
             {
                 var regex = new Regex(@"[^\d]");
-                var m_text = regex.Replace(evt.Text, "");
+                var digits = regex.Replace(entry.Text, "");
 
-                if (m_text.Length > currentPhone.Length)
+                if (digits.Length > currentPhone.Length)
                 {
-                    currentPhone = m_text;
+                    currentPhone = digits;
                     // With six or more digits the dashes go in, e.g. "1234567" becomes
                     // "123-456-7"; setting Text raises this handler again.
                     if (currentPhone.Length >= 6)
@@ -257,11 +257,11 @@ namespace LanriZo.Views.BaseControls
                         currentPhone = string.Format("{0}-{1}-{2}", currentPhone.Substring(0, 3),
                             currentPhone.Substring(3, 3),
                             currentPhone.Substring(6));
-                        evt.Text = currentPhone;
+                        entry.Text = currentPhone;
                     }
                 }
                 else
-                    currentPhone = m_text;
+                    currentPhone = digits;
             }
         }
 
@@ -296,7 +296,6 @@ namespace LanriZo.Views.BaseControls
         public void txtLimit_TextChanged(object sender, TextChangedEventArgs e)
         {
             var item = sender as ExtendedEntry;
-            var currentText = "";
             if (!string.IsNullOrEmpty(item.Text))
             {
                 if (!item.Filled)
@@ -316,9 +315,7 @@ namespace LanriZo.Views.BaseControls
 
             if (!string.IsNullOrEmpty(item.Text) && item.Text.Length > 5)
             {
-                currentText = item.Text;
-                currentText = currentText.Remove(currentText.Length - 1);
-                item.Text = currentText;
+                item.Text = item.Text.Remove(item.Text.Length - 1);
             }
         }
 

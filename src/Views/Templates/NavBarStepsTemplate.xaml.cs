@@ -145,8 +145,7 @@ namespace LanriZo.Views.Templates
 		/// each call.
 		/// </summary>
 		void changeImage(int step){
-			// The highlight dot uses the darker gray file, whatever the variable name says.
-			string yellowdot = "darkergraydot.png";
+			string darkergraydot = "darkergraydot.png";
 			string graydot = "graydot.png";
 
 			imgFirst.Source = ImageSource.FromFile (graydot);
@@ -167,20 +166,20 @@ namespace LanriZo.Views.Templates
 				// map to the second to fifth dots of the four-dot row.
 				switch (step) {
 					case 1:
-						imgFourSecond.Source = ImageSource.FromFile (yellowdot);
+						imgFourSecond.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 2:
 						break;
 					case 3:
 						break;
 					case 4:
-						imgFourThird.Source = ImageSource.FromFile (yellowdot);
+						imgFourThird.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 5:
-						imgFourFourth.Source = ImageSource.FromFile (yellowdot);
+						imgFourFourth.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 6:
-						imgFourFifth.Source = ImageSource.FromFile (yellowdot);
+						imgFourFifth.Source = ImageSource.FromFile (darkergraydot);
 						break;
 				}
 			} else {
@@ -188,21 +187,21 @@ namespace LanriZo.Views.Templates
 				// every dot gray.
 				switch (step) {
 					case 1:
-						imgFirst.Source = ImageSource.FromFile (yellowdot);
+						imgFirst.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 2:
-						imgSecond.Source = ImageSource.FromFile (yellowdot);
+						imgSecond.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 3:
 						break;
 					case 4:
-						imgFourth.Source = ImageSource.FromFile (yellowdot);
+						imgFourth.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 5:
-						imgFifth.Source = ImageSource.FromFile (yellowdot);
+						imgFifth.Source = ImageSource.FromFile (darkergraydot);
 						break;
 					case 6:
-						imgSixth.Source = ImageSource.FromFile (yellowdot);
+						imgSixth.Source = ImageSource.FromFile (darkergraydot);
 						break;
 				}
 			}
