@@ -8,11 +8,11 @@ using Xunit;
 namespace LanriZo.Tests
 {
     [Collection("app")]
-    public class MenuJobTests
+    public class MenuTests
     {
         readonly AppFixture app;
 
-        public MenuJobTests(AppFixture app)
+        public MenuTests(AppFixture app)
         {
             this.app = app;
         }

@@ -7,11 +7,11 @@ using Xunit;
 namespace LanriZo.Tests
 {
     [Collection("app")]
-    public class SaleJobTests
+    public class SaleTests
     {
         readonly AppFixture app;
 
-        public SaleJobTests(AppFixture app)
+        public SaleTests(AppFixture app)
         {
             this.app = app;
         }

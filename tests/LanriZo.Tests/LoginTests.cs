@@ -8,11 +8,11 @@ using Xunit;
 namespace LanriZo.Tests
 {
     [Collection("app")]
-    public class LoginJobTests
+    public class LoginTests
     {
         readonly AppFixture app;
 
-        public LoginJobTests(AppFixture app)
+        public LoginTests(AppFixture app)
         {
             this.app = app;
         }

@@ -3,11 +3,11 @@ using Xunit;
 namespace LanriZo.Tests
 {
     [Collection("app")]
-    public class ProductInfoJobTests
+    public class ProductInfoTests
     {
         readonly AppFixture app;
 
-        public ProductInfoJobTests(AppFixture app)
+        public ProductInfoTests(AppFixture app)
         {
             this.app = app;
         }

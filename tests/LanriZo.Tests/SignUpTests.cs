@@ -7,11 +7,11 @@ using Xunit;
 namespace LanriZo.Tests
 {
     [Collection("app")]
-    public class SignUpJobTests
+    public class SignUpTests
     {
         readonly AppFixture app;
 
-        public SignUpJobTests(AppFixture app)
+        public SignUpTests(AppFixture app)
         {
             this.app = app;
         }

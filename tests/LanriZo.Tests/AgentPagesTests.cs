@@ -6,11 +6,11 @@ using Xunit;
 namespace LanriZo.Tests
 {
     [Collection("app")]
-    public class AgentPagesJobTests
+    public class AgentPagesTests
     {
         readonly AppFixture app;
 
-        public AgentPagesJobTests(AppFixture app)
+        public AgentPagesTests(AppFixture app)
         {
             this.app = app;
         }
